@@ -47,7 +47,7 @@ namespace RenvaNor
                     return ;
                 }
                 g_bTesting = true;
-                g_caller_path = Application.StartupPath + "/";
+                g_caller_path = Application.StartupPath + "\\";
                 g_url = "http://download.example/Upload/app/update1.35.rar";
             }
             m_progress = "download";
