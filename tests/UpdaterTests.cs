@@ -42,7 +42,7 @@ public class UpdaterTests : IDisposable
         {
             HttpListenerContext ctx;
             try { ctx = m_Http.GetContext(); } catch { return; }
-            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", Path.GetFileName(ctx.Request.Url.AbsolutePath));
+            string file = DataFile(Path.GetFileName(ctx.Request.Url.AbsolutePath));
             if (File.Exists(file))
             {
                 byte[] data = File.ReadAllBytes(file);
@@ -54,6 +54,11 @@ public class UpdaterTests : IDisposable
         }
     }
 
+    static string DataFile(string name)
+    {
+        return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
+    }
+
     string Folder(string name)
     {
         string folder = Path.Combine(m_Temp, name);
@@ -61,9 +66,9 @@ public class UpdaterTests : IDisposable
         return folder;
     }
 
-    static Process Run(string file, string args, string dir = null)
+    static Process Run(string file, string args)
     {
-        ProcessStartInfo info = new ProcessStartInfo(file, args) { UseShellExecute = false, WorkingDirectory = dir ?? "" };
+        ProcessStartInfo info = new ProcessStartInfo(file, args) { UseShellExecute = false };
         info.EnvironmentVariables["MONO_IOMAP"] = "all";
         return Process.Start(info);
     }
@@ -143,7 +148,7 @@ public class UpdaterTests : IDisposable
         };
         download.DownLoadStart();
         Assert.True(done.WaitOne(10000), CDownLoad.g_Error);
-        Assert.Equal(Convert.ToBase64String(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "update.rar"))), content);
+        Assert.Equal(Convert.ToBase64String(File.ReadAllBytes(DataFile("update.rar"))), content);
     }
 
     [Fact]
