@@ -55,7 +55,7 @@ namespace RenvaNor
                 qy.StartInfo.FileName = sAppFullPath;
                 qy.StartInfo.Arguments = "ignore_update";                        
                 if (frmUpdate.g_caller_path != "") qy.StartInfo.FileName = frmUpdate.g_caller_path;                            
-                qy.Start();
+                if (sAppPath != "") qy.Start();   //测试模式下没有原有程序可启动
             }
         }
     }

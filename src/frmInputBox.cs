@@ -27,7 +27,9 @@ namespace RenvaNor
             frm.LoadData(msg, caption, button1, button2, input, bAcceptNumberOnly, bPassword);
             frm.ShowDialog();
             input = frm.GetInput();
-            return frm.GetBtnClick();
+            int ret = frm.GetBtnClick();
+            frm.Dispose();  //ShowDialog关闭后窗体不会自动释放
+            return ret;
         }
         public static int Show(string msg, string caption, string button1, string button2, ref string input)
         {
