@@ -12,7 +12,7 @@ namespace RenvaNor
     /// </summary>
     public class CSocketClientConnect
     {
-        public bool g_bUpdateFileNotReady = false;  //frmUpdate按此读: true表示服务器已有升级文件
+        public bool m_bUpdateFileReady = false;  //服务器已有升级文件
         public int m_FileLen = 0;
         public int m_ReceivedLen = 0;
         TcpClient m_client;
@@ -29,8 +29,8 @@ namespace RenvaNor
                 byte[] ver = Encoding.UTF8.GetBytes(toVer + "\n");
                 stream.Write(ver, 0, ver.Length);
                 m_FileLen = new BinaryReader(stream).ReadInt32();
-                g_bUpdateFileNotReady = m_FileLen > 0;
-                if (g_bUpdateFileNotReady)
+                m_bUpdateFileReady = m_FileLen > 0;
+                if (m_bUpdateFileReady)
                 {
                     Thread thread = new Thread(Receive);
                     thread.IsBackground = true;

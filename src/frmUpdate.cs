@@ -247,7 +247,7 @@ namespace RenvaNor
                 this.pbar.Value = this.m_pbarValue;
                 if (g_update_style == "socket")
                 {
-                    if (!m_sock.g_bUpdateFileNotReady)
+                    if (!m_sock.m_bUpdateFileReady)
                     {
                         timer1.Enabled = false;
                         MessageBox.Show("服务器端尚未更新文件, 请先更新服务器端后, 重新登录客户端");
