@@ -44,18 +44,18 @@ namespace RenvaNor
                 if(frmUpdate.g_caller_path != "") {
                     sAppFullPath = frmUpdate.g_caller_path;
                     sAppFullPath = sAppFullPath.Replace("/", "\\");
-                    string[] junk = sAppFullPath.Split('\\');
-                    sAppPath = junk[junk.Length - 1];
+                    string[] splits = sAppFullPath.Split('\\');
+                    sAppPath = splits[splits.Length - 1];
                 }
                 CProcKiller killer = new CProcKiller();
                 bool bIsRunning = false;
                 killer.KillProc(sAppPath, true, ref bIsRunning);
-                System.Diagnostics.Process qy = new System.Diagnostics.Process();
-                qy.EnableRaisingEvents = false;
-                qy.StartInfo.FileName = sAppFullPath;
-                qy.StartInfo.Arguments = "ignore_update";                        
-                if (frmUpdate.g_caller_path != "") qy.StartInfo.FileName = frmUpdate.g_caller_path;                            
-                if (sAppPath != "") qy.Start();   //测试模式下没有原有程序可启动
+                System.Diagnostics.Process proc = new System.Diagnostics.Process();
+                proc.EnableRaisingEvents = false;
+                proc.StartInfo.FileName = sAppFullPath;
+                proc.StartInfo.Arguments = "ignore_update";                        
+                if (frmUpdate.g_caller_path != "") proc.StartInfo.FileName = frmUpdate.g_caller_path;                            
+                if (sAppPath != "") proc.Start();   //测试模式下没有原有程序可启动
             }
         }
     }

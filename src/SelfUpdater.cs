@@ -45,10 +45,10 @@ namespace RenvaNor
                 Directory.Delete(sourceFolder, true);
             }
             catch { }
-            Process qy = new Process();
-            qy.StartInfo.WorkingDirectory = callerPath.Substring(0, callerPath.LastIndexOf('\\'));
-            qy.StartInfo.FileName = callerPath;
-            qy.Start();
+            Process proc = new Process();
+            proc.StartInfo.WorkingDirectory = callerPath.Substring(0, callerPath.LastIndexOf('\\'));
+            proc.StartInfo.FileName = callerPath;
+            proc.Start();
             Environment.Exit(0);
             return "";
         }

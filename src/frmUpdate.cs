@@ -202,13 +202,13 @@ namespace RenvaNor
                     m_progress= "run";
                     this.Invoke(new MethodInvoker(() =>
                     {
-                        Process qy = new Process();
-                        qy.EnableRaisingEvents = false;
+                        Process proc = new Process();
+                        proc.EnableRaisingEvents = false;
                         if (g_caller_path != "")
                         {
-                            qy.StartInfo.WorkingDirectory = appFolder;
-                            qy.StartInfo.FileName = g_caller_path;
-                            qy.Start();
+                            proc.StartInfo.WorkingDirectory = appFolder;
+                            proc.StartInfo.FileName = g_caller_path;
+                            proc.Start();
                         }
                         m_bFinished = true;
                     }));
