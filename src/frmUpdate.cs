@@ -131,7 +131,6 @@ namespace RenvaNor
                     string tempExtractFolder = Path.Combine(Path.GetTempPath(), "AppUpdater_" + DateTime.Now.Ticks.ToString());
                     Directory.CreateDirectory(tempExtractFolder);
                     
-                    CWinRar mrar = new CWinRar();
                     err = CWinRar.Decompress(appFolder + "\\" + g_update_file, tempExtractFolder);
                     if (err != "")
                     {
